@@ -19,7 +19,6 @@ public class SpriteSheet : MonoBehaviour
 	{
 		// The tile size is computed from _uvTieX and _uvTieY, so both must be nonzero or the size
 		// becomes infinite.
-		gameObject.active = false;
 		_size = new Vector2(1.0f / _uvTieX, 1.0f / _uvTieY); //calulate the size of each tile
 		_myRenderer = renderer;
 		if(_myRenderer == null)
