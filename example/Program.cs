@@ -16,7 +16,7 @@ public static class Program
 		var target = new GameObject("Target").transform;
 		target.position = new Vector3(0, 0, -20);
 		var killer = new GameObject("Killer");
-		killer.transform.position = new Vector3(0, 0, -24); // facing the victims at the target
+		killer.transform.position = new Vector3(0, 0, -24);
 		killer.AddComponent<CharacterController>();
 		killer.AddComponent<KillerControl>();
 		var options = new GameObject("Options") { tag = "OptionsObject" }.AddComponent<Options>();
@@ -33,8 +33,9 @@ public static class Program
 
 	public static void Main()
 	{
-		new ScoreServer("http://127.0.0.1:8765/");
-		var scene = Build("http://127.0.0.1:8765/");
+		var url = "http://127.0.0.1:8765/";
+		new ScoreServer(url);
+		var scene = Build(url);
 		for (string line; (line = Console.ReadLine()) != null;)
 		{
 			Input.axes["Horizontal"] = line == "left" ? -1 : line == "right" ? 1 : 0;
@@ -45,6 +46,6 @@ public static class Program
 			for (int i = 0; i < 10; i++) Engine.Frame(.02f);
 			Console.WriteLine($"time {scene.GetTimeLeft()} score {scene.GetScore()} kills {scene.GetKills()} x{scene.GetMultiplier()} | {string.Join(" | ", GUI.shown)}");
 		}
-		System.Threading.Thread.Sleep(500); // time for a post in flight to land
+		System.Threading.Thread.Sleep(500); // lets a post in flight land
 	}
 }

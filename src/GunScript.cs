@@ -6,7 +6,7 @@ public class GunScript : MonoBehaviour
 	
 	void Update()
 	{
-		// The bullet starts just in front of the killer, clear of its collider, facing the same way.
+		// Just in front of the killer, clear of its collider
 		if(Input.GetButtonDown("Fire1"))
 		{
 			Instantiate(bullet, transform.position + transform.forward * 1.5f, transform.rotation);

@@ -4,16 +4,10 @@ public class KillerControl : MonoBehaviour
 {
 	public float turnSpeed = 180.0f;
 	public float moveSpeed = 5.0f;
-	CharacterController controller;
-	
-	void Start()
-	{
-		controller = GetComponent<CharacterController>();
-	}
 	
 	void Update()
 	{
 		transform.Rotate(0, Input.GetAxis("Horizontal") * turnSpeed * Time.deltaTime, 0);
-		controller.SimpleMove(transform.forward * Input.GetAxis("Vertical") * moveSpeed);
+		GetComponent<CharacterController>().SimpleMove(transform.forward * Input.GetAxis("Vertical") * moveSpeed);
 	}
 }

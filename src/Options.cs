@@ -6,7 +6,7 @@ public class Options : MonoBehaviour
 	
 	public void ShowOptions(bool show)
 	{
-		// Hidden options are a disabled script, so OnGUI only runs while they are shown.
+		// Hidden options are a disabled script: no OnGUI.
 		enabled = show;
 	}
 	

@@ -12,9 +12,10 @@ namespace UnityEngine;
 public class Object
 {
 	public string name;
-	internal bool gone;
+	internal float? end;
+	internal bool gone => end <= Time.timeSinceLevelLoad;
 	public static implicit operator bool(Object o) => (object)o != null && !o.gone && (o is not Component c || c.gameObject);
-	public static void Destroy(Object o, float t = 0) => Engine.destroys.Add((o, Time.timeSinceLevelLoad + t));
+	public static void Destroy(Object o, float t = 0) => o.end ??= Time.timeSinceLevelLoad + t;
 	public static GameObject Instantiate(GameObject o, Vector3 p, Quaternion r)
 	{
 		var g = new GameObject(o.name) { tag = o.tag };
@@ -55,7 +56,7 @@ public class MonoBehaviour : Component
 	public void StartCoroutine(IEnumerator e) => Engine.Step(this, e);
 }
 
-// Turning is about the up axis only: the angle in degrees; identity faces +z.
+// Turning is about the up axis only, in degrees; identity faces +z.
 public struct Quaternion { public float angle; public static Quaternion identity; }
 
 public class Transform : Component
@@ -86,7 +87,7 @@ public record struct Vector3(float x, float y, float z)
 	public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
 	public static Vector3 operator *(Vector3 a, float f) => new(a.x * f, a.y * f, a.z * f);
 	public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
-	internal float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+	public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 	public static float Angle(Vector3 a, Vector3 b) => MathF.Acos(Math.Clamp((a.x * b.x + a.y * b.y + a.z * b.z) / (a.magnitude * b.magnitude), -1, 1)) * 180 / MathF.PI;
 }
 
@@ -120,19 +121,18 @@ public static class Random
 
 public static class PlayerPrefs
 {
-	internal static Dictionary<string, object> keys = new();
-	public static string GetString(string k, string d) => keys.TryGetValue(k, out var v) ? (string)v : d;
-	public static int GetInt(string k) => keys.TryGetValue(k, out var v) ? (int)v : 0;
+	internal static Dictionary<string, string> keys = new();
+	public static string GetString(string k, string d) => keys.GetValueOrDefault(k, d);
+	public static int GetInt(string k) => int.Parse(GetString(k, "0"));
 	public static void SetString(string k, string v) => keys[k] = v;
 }
 
-// No level files are here: LoadLevel records the name asked for.
 public static class Application { public static int loadedLevel; public static string loadedLevelName; public static void LoadLevel(string n) => loadedLevelName = n; }
 public static class Screen { public static int width = 800, height = 600; }
 public record struct Rect(float x, float y, float width, float height);
-public class GUISkin : Object { }
+public class GUISkin { }
 
-// There is no screen: GUI lists what it shows; the host types and clicks.
+// No screen: GUI lists what it shows.
 public static class GUI
 {
 	public static GUISkin skin;
@@ -154,15 +154,13 @@ public static class Input
 public static class Engine
 {
 	public static List<GameObject> scene = new();
-	internal static List<(Object o, float t)> destroys = new();
-	static List<(MonoBehaviour o, IEnumerator e, Func<bool> due)> routines = new();
+	static List<(MonoBehaviour o, IEnumerator e, float t)> routines = new();
 	static HashSet<(GameObject, GameObject)> touching = new();
 
 	internal static GameObject[] Live() => scene.Where(g => g.active).ToArray();
 
 	static List<MonoBehaviour> Behaviours(params GameObject[] gs) => gs.SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList();
 
-	// A message goes by name to each behaviour that is enabled on an active object.
 	static void Send(string m, List<MonoBehaviour> to, params object[] a)
 	{
 		foreach (var b in to)
@@ -172,9 +170,7 @@ public static class Engine
 	// Runs a coroutine to its next yield; it goes on in a later frame, once that wait is over.
 	internal static void Step(MonoBehaviour o, IEnumerator e)
 	{
-		if (!e.MoveNext()) return;
-		float t = Time.timeSinceLevelLoad + ((e.Current as WaitForSeconds)?.seconds ?? 0);
-		routines.Add((o, e, e.Current is WWW w ? () => w.isDone : () => Time.timeSinceLevelLoad > t));
+		if (e.MoveNext()) routines.Add((o, e, Time.timeSinceLevelLoad + ((e.Current as WaitForSeconds)?.seconds ?? 0)));
 	}
 
 	public static void Frame(float dt)
@@ -187,8 +183,12 @@ public static class Engine
 		}
 		Send("Update", Behaviours(Live()));
 		routines.RemoveAll(r => !r.o);
-		foreach (var r in routines.Where(r => r.due()).ToList()) { routines.Remove(r); Step(r.o, r.e); }
-		var cs = Live().Where(g => g.GetComponent<Collider>() != null).ToList();
+		foreach (var r in routines.Where(r => r.e.Current is WWW w ? w.isDone : Time.timeSinceLevelLoad > r.t).ToList())
+		{
+			routines.Remove(r);
+			Step(r.o, r.e);
+		}
+		var cs = Live().Where(g => g.GetComponent<Collider>()).ToList();
 		var now = cs.SelectMany(a => cs.Where(b => a != b && (a.transform.position - b.transform.position).magnitude < 1), (a, b) => (a, b)).ToHashSet();
 		foreach (var (a, b) in now.Except(touching)) Send("OnCollisionEnter", Behaviours(a), new Collision(b.transform));
 		touching = now;
@@ -196,19 +196,14 @@ public static class Engine
 		Send("OnGUI", Behaviours(Live()));
 		GUI.typed = GUI.click = null;
 		Input.presses.Clear();
-		foreach (var d in destroys.Where(d => d.t <= Time.timeSinceLevelLoad).ToList())
-		{
-			destroys.Remove(d);
-			d.o.gone = true;
-			if (d.o is Component c) c.gameObject.comps.Remove(c);
-			else scene.Remove((GameObject)d.o);
-		}
+		foreach (var g in scene.ToList())
+			if (g.gone) scene.Remove(g);
+			else g.comps.RemoveAll(c => c.gone);
 	}
 
-	// For the tests.
 	public static void Reset()
 	{
-		scene.Clear(); destroys.Clear(); routines.Clear(); PlayerPrefs.keys.Clear(); Input.axes.Clear();
+		scene.Clear(); routines.Clear(); PlayerPrefs.keys.Clear(); Input.axes.Clear();
 		(Time.timeSinceLevelLoad, Application.loadedLevelName) = (0, null);
 	}
 }

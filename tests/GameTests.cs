@@ -12,20 +12,32 @@ public class GameTests
 
 	static T[] With<T>() where T : Component => Engine.scene.Where(g => g.active).Select(g => g.GetComponent<T>()).Where(c => c).ToArray();
 
-	static StringWriter Output() { var o = new StringWriter(); System.Console.SetOut(o); return o; }
-
 	[Fact]
-	public void ARoundAndItsVictimsWalk()
+	public void ARoundPlaysToGameOverWhereTheNameAndScoreArePosted()
 	{
-		var o = Output();
-		Program.Build("");
+		var server = new ScoreServer("http://127.0.0.1:8766/");
+		var o = new StringWriter();
+		System.Console.SetOut(o);
+		var s = Program.Build("http://127.0.0.1:8766/");
 		Play();
-		Assert.All(With<VictimMover>(), v => Assert.InRange(Vector2.Distance(new(v.transform.position.x, v.transform.position.z), default), 0, 10.1f));
+		Assert.All(With<VictimMover>(), v => Assert.InRange(v.transform.position.magnitude, 0, 10.1f));
 		Play(1.9f);
 		Assert.Equal((10, "plays intro\n"), (With<VictimMover>().Length, o.ToString()));
+		s.AddScore(10);
 		Play(58.2f);
-		Assert.Equal(("plays intro\nplays loop\nplays outro\n", "Score: 0"), (o.ToString(), GUI.shown[0]));
-		Assert.All(With<VictimMover>(), v => Assert.InRange(v.transform.position.z, -18.4f, -17.9f));
+		Assert.Equal(("plays intro\nplays loop\nplays outro\n", "Score: 10", 0, null), (o.ToString(), GUI.shown[0], With<KillerControl>().Length + With<GunScript>().Length, PlayerPrefs.GetString("playerName", null)));
+		Assert.All(With<VictimMover>(), v => Assert.InRange((v.transform.position - new Vector3(0, 0, -20)).magnitude, 1.9f, 2));
+		GUI.typed = "Ann";
+		Play();
+		GUI.click = "Game Over";
+		Play();
+		SpinWait.SpinUntil(() => server.queries.Count > 0, 5000);
+		Assert.Equal(("Ann", "StartGUI", "?name=Ann&score=10&kills=1"), (PlayerPrefs.GetString("playerName", null), Application.loadedLevelName, server.queries.Single()));
+		GUI.click = "Play";
+		Play();
+		Assert.Equal(("Game", false), (Application.loadedLevelName, With<Options>()[0].enabled));
+		(s.scoreControl.addScoreURL, GUI.click) = ("http://127.0.0.1:1/", "Game Over");
+		Assert.True(SpinWait.SpinUntil(() => { Play(); return o.ToString().Contains("error"); }, 5000));
 	}
 
 	[Fact]
@@ -41,44 +53,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void GameOverPostsTheScoreAndShowsTheOptions()
-	{
-		var server = new ScoreServer("http://127.0.0.1:8766/");
-		var s = Program.Build("http://127.0.0.1:8766/");
-		s.AddScore(10);
-		Play(61);
-		Assert.Equal((0, "Score: 10", null), (With<KillerControl>().Length + With<GunScript>().Length, GUI.shown[0], PlayerPrefs.GetString("playerName", null)));
-		GUI.typed = "Ann";
-		Play();
-		GUI.click = "Game Over";
-		Play();
-		for (int i = 0; i < 500 && server.queries.Count == 0; i++) Thread.Sleep(10);
-		Assert.Equal(("Ann", "StartGUI", "?name=Ann&score=10&kills=1"), (PlayerPrefs.GetString("playerName", null), Application.loadedLevelName, server.queries.Single()));
-		GUI.click = "Play";
-		Play();
-		Assert.Equal(("Game", false), (Application.loadedLevelName, With<Options>()[0].enabled));
-		var o = Output();
-		(s.scoreControl.addScoreURL, GUI.click) = ("http://127.0.0.1:1/", "Game Over");
-		for (int i = 0; i < 500 && !o.ToString().Contains("error"); i++) { Thread.Sleep(10); Play(); }
-		Assert.Contains("error", o.ToString());
-	}
-
-	[Fact]
-	public void TheKillerTurnsWalksAndShoots()
-	{
-		Program.Build("");
-		var k = GameObject.Find("Killer").transform;
-		Input.axes["Horizontal"] = 1;
-		Play(.5f);
-		(Input.axes["Horizontal"], Input.axes["Vertical"], Input.presses) = (0, 1, new() { "Fire1" });
-		Play(.5f);
-		Assert.InRange(k.rotation.angle, 89, 91);
-		Assert.InRange(k.position.x, 2.4f, 2.6f);
-		Assert.Equal(k.rotation, With<bullet>().Single().transform.rotation);
-	}
-
-	[Fact]
-	public void FourBulletsKillAVictimAndAMissLivesItsLiveTime()
+	public void TheKillerShootsAVictimDeadInFourHitsTurnsAndWalks()
 	{
 		var s = Program.Build("");
 		var v = Object.Instantiate(s.victim, new Vector3(0, 0, -21), default);
@@ -91,25 +66,28 @@ public class GameTests
 		Assert.Equal((false, 10, 1), ((bool)v, s.GetScore(), s.GetKills()));
 		Play(.9f);
 		Assert.Empty(With<bullet>());
+		var k = GameObject.Find("Killer").transform;
+		Input.axes["Horizontal"] = 1;
+		Play(.5f);
+		(Input.axes["Horizontal"], Input.axes["Vertical"], Input.presses) = (0, 1, new() { "Fire1" });
+		Play(.5f);
+		Assert.InRange(k.rotation.angle, 89, 91);
+		Assert.InRange(k.position.x, 2.4f, 2.6f);
+		Assert.Equal(k.rotation, With<bullet>().Single().transform.rotation);
 	}
 
 	[Fact]
-	public void SelfDestruct()
+	public void AnEffectAnimatesItsSpriteSheetAndSelfDestructs()
 	{
-		var d = new GameObject("d").AddComponent<SelfDestruct>();
-		Play(4.9f);
-		Assert.True(d);
-		Play(.2f);
-		Assert.False(d);
-	}
-
-	[Fact]
-	public void SpriteSheet()
-	{
-		var r = new GameObject("s").AddComponent<Renderer>();
+		var r = new GameObject("effect").AddComponent<Renderer>();
 		var s = r.gameObject.AddComponent<SpriteSheet>();
+		r.gameObject.AddComponent<SelfDestruct>();
 		(s._uvTieX, s._uvTieY) = (4, 2);
 		Play(.65f);
 		Assert.Equal((true, new Vector2(.5f, 0), new Vector2(.25f, .5f)), (r.gameObject.active, r.material.offset, r.material.scale));
+		Play(4.2f);
+		Assert.True(r);
+		Play(.2f);
+		Assert.False(r);
 	}
 }
