@@ -6,9 +6,9 @@ public class GunScript : MonoBehaviour
 	
 	void Update()
 	{
-		// Just in front of the killer, clear of its collider
 		if(Input.GetButtonDown("Fire1"))
 		{
+			// just in front of the killer, clear of its collider
 			Instantiate(bullet, transform.position + transform.forward * 1.5f, transform.rotation);
 		}
 	}
