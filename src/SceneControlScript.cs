@@ -5,7 +5,7 @@ public class SceneControlScript : MonoBehaviour
 	public GameObject victim;
 	public Vector3 spawnpoint;
 	public int numberOfVictims = 10, spawnArea = 10;
-	private int tempNumberOfVictims;
+	private int waveSize;
 	public float timer = 5.0f;
 	public GUISkin startGUI;
 	public string nextLevel;
@@ -35,7 +35,7 @@ public class SceneControlScript : MonoBehaviour
 		bestScore = PlayerPrefs.GetInt(Application.loadedLevel.ToString());
 		music = GetComponent<MusicalForm>();
 		StartCoroutine( music.Intro() );
-		tempNumberOfVictims = numberOfVictims;
+		waveSize = numberOfVictims;
 		SpawnVictims();
 	}
 	
@@ -117,8 +117,8 @@ public class SceneControlScript : MonoBehaviour
 			gamewon = false;
 			timer = timer+30;
 			// Each cleared wave spawns 5 more victims than the last, so 10 becomes 15 and then 20.
-			tempNumberOfVictims = tempNumberOfVictims+5;
-			numberOfVictims = tempNumberOfVictims;
+			waveSize = waveSize+5;
+			numberOfVictims = waveSize;
 			print("number: "+numberOfVictims);
 			SpawnVictims();
 		}
@@ -127,7 +127,7 @@ public class SceneControlScript : MonoBehaviour
 	public void SpawnVictims()
 	{
 		//Spawn the victims
-		for(int i = 0; i < tempNumberOfVictims; i++)
+		for(int i = 0; i < waveSize; i++)
 		{
 			Vector2 ranV = Random.insideUnitCircle * spawnArea;
 			spawnpoint = new Vector3(transform.position.x+ranV.x,transform.position.y,transform.position.z+ranV.y);
