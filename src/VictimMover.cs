@@ -39,11 +39,10 @@ public class VictimMover : MonoBehaviour
 		{
 			//figure out if the enemy is in our view cone
 			Vector3 enemyDirection = enemy.transform.position - this.transform.position;
-			Vector3 Aforward = transform.forward; // forward of A
 			
 			// Vector3.Angle is unsigned, so this is a 90 degree cone centred on the victim's
 			// forward direction.
-			float angle = Vector3.Angle(enemyDirection, Aforward);
+			float angle = Vector3.Angle(enemyDirection, transform.forward);
 			if(angle < 45)
 			{
 				// Unlike the target check, this converts x and y to a Vector2, so the height axis
