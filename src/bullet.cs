@@ -30,10 +30,10 @@ public class bullet : MonoBehaviour
 	
 	void OnCollisionEnter(Collision collision)
 	{	
-		DamageControl dControll = collision.transform.GetComponent<DamageControl>();
+		DamageControl damageControl = collision.transform.GetComponent<DamageControl>();
 		
-		if(dControll){
-				dControll.GiveDamage(bulletDamage);
+		if(damageControl){
+				damageControl.GiveDamage(bulletDamage);
 		}
 		
 		// The bullet is removed on any hit, whether or not the hit object has DamageControl.
