@@ -30,7 +30,7 @@ public class SpriteSheet : MonoBehaviour
 	void Update() 
 	{
 		//calculate index
-		int index = (int)((Time.timeSinceLevelLoad * _fps)) % (_uvTieX * _uvTieY);
+		int index = (int)(Time.timeSinceLevelLoad * _fps) % (_uvTieX * _uvTieY);
 		// split into horizontal and vertical index
 		
 		if(index != _lastIndex)
